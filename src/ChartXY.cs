@@ -417,15 +417,9 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
                         this.m_WarnLimitPoints = new Point[ipsCurve.Points.Count * 2];
 
-                        if (this.m_AbsLimitPoints == null)
-                        {
-                            this.FillAbsLimitPoints(ipsCurve);
-                        }
+                        this.FillAbsLimitPoints(ipsCurve);
 
-                        if (this.m_RelLimitPoints == null)
-                        {
-                            this.FillRelLimitPoints(ipsCurve);
-                        }
+                        this.FillRelLimitPoints(ipsCurve);
 
                         int index = this.m_WarnLimitPoints.Length - 1;
 

@@ -480,7 +480,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 						Size sz = DRAVEVIO.Robotics.Paint.Drawing.Drawing.MeasureStringEx(g, b.Name, this.Font, r);
 						// Names are drawn at the screen row of y = 0, which is just under the
 						// baseline when YMin is zero.
-						g.DrawString (b.Name, Font, GdiProxy.BlackBrush, (float)(UserToScreenX(step) + r.Width/2 - sz.Width/2) , (float)UserToScreenY(0));
+						g.DrawString (b.Name, Font, GdiProxy.BlackBrush, (float)(UserToScreenX(step) + wd/2 - sz.Width/2) , (float)UserToScreenY(0));
 					}
 					step++;
 				}
