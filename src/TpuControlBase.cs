@@ -32,8 +32,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            base.OnPaint(e);
             this.DoDrawGraphics(new DrawEventArgs(e.Graphics), this.ClientRectangle);
+            base.OnPaint(e);
         }
 
         protected virtual void DoDrawGraphics(DrawEventArgs e, Rectangle rcClient)
