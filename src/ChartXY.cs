@@ -309,7 +309,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             // update boundary of data set.
             UpdateXYMinMax();
 
-            g.Clip = new Region(new System.Drawing.Rectangle((int)Spacing, (int)Spacing, Width - (int)(2 * Spacing), Height - (int)(2 * Spacing)));
+            g.SetClip(new System.Drawing.Rectangle((int)Spacing, (int)Spacing, Width - (int)(2 * Spacing), Height - (int)(2 * Spacing)));
 
             DrawBackground(g);
             DrawAbsLimit(g);
@@ -344,7 +344,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 IPSCurve ipsCurve = curve as IPSCurve;
 
-                if (ipsCurve != null && ipsCurve.AbsLimit.Enable)
+                if (ipsCurve != null && ipsCurve.AbsLimit.Enable && ipsCurve.Points.Count > 0)
                 {
                     this.FillAbsLimitPoints(ipsCurve);
                     g.FillPolygon(ipsCurve.AbsLimit.m_Brush, this.UserToScreen(this.m_AbsLimitPoints));
@@ -375,7 +375,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 IPSCurve ipsCurve = curve as IPSCurve;
 
-                if (ipsCurve != null && ipsCurve.RelLimit.Enable)
+                if (ipsCurve != null && ipsCurve.RelLimit.Enable && ipsCurve.Points.Count > 0)
                 {
                     this.FillRelLimitPoints(ipsCurve);
                     g.FillPolygon(ipsCurve.RelLimit.m_Brush, this.UserToScreen(this.m_RelLimitPoints));
@@ -405,17 +405,19 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             try
             {
                 IPSCurve ipsCurve;
+                this.m_WarnLimitOutlines.Clear();
 
                 foreach (Curve curve in this.Curves)
                 {
                     ipsCurve = curve as IPSCurve;
-                    if (ipsCurve != null && ipsCurve.WarnLimit.Enable)
+                    if (ipsCurve != null && ipsCurve.WarnLimit.Enable && ipsCurve.Points.Count > 0)
                     {
                         this.m_Pen.Color = ipsCurve.WarnLimit.OutlineColor;
                         this.m_Pen.DashStyle = ipsCurve.WarnLimit.DashStyle;
                         this.m_Pen.Width = (float)ipsCurve.Width;
 
                         this.m_WarnLimitPoints = new Point[ipsCurve.Points.Count * 2];
+                        this.m_WarnLimitOutlines[ipsCurve] = this.m_WarnLimitPoints;
 
                         this.FillAbsLimitPoints(ipsCurve);
 
@@ -471,12 +473,13 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 ipsCurve = curve as IPSCurve;
 
-                if (ipsCurve != null && ipsCurve.AbsLimit.Enable)
+                if (ipsCurve != null && ipsCurve.AbsLimit.Enable && ipsCurve.Points.Count > 0)
                 {
                     this.m_Pen.Color = ipsCurve.AbsLimit.OutlineColor;
                     this.m_Pen.DashStyle = ipsCurve.AbsLimit.DashStyle;
                     this.m_Pen.Width = 1;
 
+                    this.FillAbsLimitPoints(ipsCurve);
                     g.DrawLines(this.m_Pen, this.UserToScreen(this.m_AbsLimitPoints));
                 }
             }
@@ -490,12 +493,13 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 ipsCurve = curve as IPSCurve;
 
-                if (ipsCurve != null && ipsCurve.RelLimit.Enable)
+                if (ipsCurve != null && ipsCurve.RelLimit.Enable && ipsCurve.Points.Count > 0)
                 {
                     this.m_Pen.Color = ipsCurve.RelLimit.OutlineColor;
                     this.m_Pen.DashStyle = ipsCurve.RelLimit.DashStyle;
                     this.m_Pen.Width = 1;
 
+                    this.FillRelLimitPoints(ipsCurve);
                     g.DrawLines(this.m_Pen, this.UserToScreen(this.m_RelLimitPoints));
                 }
             }
@@ -509,13 +513,13 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 ipsCurve = curve as IPSCurve;
 
-                if (ipsCurve != null && ipsCurve.WarnLimit.Enable)
+                if (ipsCurve != null && ipsCurve.WarnLimit.Enable && ipsCurve.Points.Count > 0)
                 {
                     this.m_Pen.Color = ipsCurve.WarnLimit.OutlineColor;
                     this.m_Pen.DashStyle = ipsCurve.WarnLimit.DashStyle;
                     this.m_Pen.Width = 1;
 
-                    g.DrawLines(this.m_Pen, this.UserToScreen(this.m_WarnLimitPoints));
+                    g.DrawLines(this.m_Pen, this.UserToScreen(this.m_WarnLimitOutlines[ipsCurve]));
                 }
             }
         }
@@ -660,7 +664,10 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
                     this.m_Pen.Color = curve.Color;
                     this.m_Pen.Width = (float)curve.Width;
                     this.m_Pen.DashStyle = curve.DashStyle;
-                    g.DrawLines(this.m_Pen, this.UserToScreen(curve.Points.ToArray()));
+                    if (curve.Points.Count > 1)
+                    {
+                        g.DrawLines(this.m_Pen, this.UserToScreen(curve.Points.ToArray()));
+                    }
 
                     if (curve.NameShow)
                     {
@@ -823,6 +830,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
         private void PickScaleX()
         {
+            // an inverted range is kept as set until the other bound follows
+            if (this.m_XMax < this.m_XMin)
+            {
+                return;
+            }
+
             // Do something reasonable if the curve ends up with zero height
             // The idea here is just to pad out either end by 20%
             if (this.m_XMax - this.m_XMin < 0.000000000000000000000000000001)
@@ -858,6 +871,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
         private void PickScaleY()
         {
+            // an inverted range is kept as set until the other bound follows
+            if (this.m_YMax < this.m_YMin)
+            {
+                return;
+            }
+
             // Do something reasonable if the curve ends up with zero height
             // The idea here is just to pad out either end by 20%
             if (this.m_YMax - this.m_YMin < 0.000000000000000000000000000001)
@@ -960,6 +979,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
         #region WarnLimit Points
         private Point[] m_WarnLimitPoints;
+        private Dictionary<IPSCurve, Point[]> m_WarnLimitOutlines = new Dictionary<IPSCurve, Point[]>();
         #endregion
     }
 }

@@ -36,7 +36,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 			UpdateXYMinMax();  //update doubles after getting new data in series
 			// The clip limits only the background fill to the plot rectangle. It is reset right
 			// after so that axes, tick labels and captions drawn in the margin are not cut off.
-			g.Clip = new Region( new System.Drawing.Rectangle((int)Spacing, (int)Spacing , Width - (int) (2* Spacing), Height - (int)(2*Spacing)));
+			g.SetClip( new System.Drawing.Rectangle((int)Spacing, (int)Spacing , Width - (int) (2* Spacing), Height - (int)(2*Spacing)));
 
 			DrawBackground(g);
 			g.ResetClip();
@@ -243,8 +243,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 		#endregion
 
 		/// <summary>
-		/// Kept equal to the current maximum minus minimum by the pickers and used as the divisor
-		/// in the coordinate mapping.
+		/// Kept equal to the current maximum minus minimum by the pickers, except while the range
+		/// is inverted, and used as the divisor in the coordinate mapping.
 		/// </summary>
 		double m_XDelta = 1.0;
 		double m_YMax = 1.0;
@@ -579,8 +579,11 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 		}
 		private void PickScaleX()
         {
-            // A zero or inverted range is widened by 20% of each bound's magnitude, or by 0.2
-            // where a bound is zero; 5..5 becomes 4..6.
+            // A zero range is widened by 20% of each bound's magnitude, or by 0.2 where a bound
+            // is zero; 5..5 becomes 4..6. An inverted range is kept as set until the other bound
+            // follows.
+            if (m_XMax < m_XMin)
+                return;
             const double Epsilon = 1e-30;
             // Ensure that there is a reasonable amount of data spread
             if (m_XMax - m_XMin < Epsilon)
@@ -616,6 +619,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
         {
             // Same rules as PickScaleX applied to Y. Bounds 3..17 keep 3, since 3/14 > 0.25; the
             // step 14/5 = 2.8 rounds to 5; 3 snaps down to 0 and 17 up to 20.
+            if (m_YMax < m_YMin)
+                return;
             const double Epsilon = 1e-30;
             // Ensure that there is a reasonable amount of data spread
             if (m_YMax - m_YMin < Epsilon)

@@ -99,6 +99,16 @@ namespace Charts.Tests
             Assert.True(Count(bitmap, new Rectangle(190, 10, 60, 30), Dark) > 10);            // header
             Assert.True(Count(bitmap, new Rectangle(190, 420, 60, 20), Dark) > 10);           // x caption
             Assert.True(Count(bitmap, new Rectangle(15, 10, 50, 30), Dark) > 10);             // y caption
+
+            // curves just added, empty with bands or of one point, do not stop the paint
+            IPSCurve empty = new IPSCurve();
+            empty.AbsLimit.Enable = empty.RelLimit.Enable = empty.WarnLimit.Enable = true;
+            chart.AddCurve(empty);
+            IPSCurve single = new IPSCurve();
+            single.Points.Add(new ChartPoint(8, 2));
+            chart.AddCurve(single);
+            bitmap = Paint(chart);
+            Assert.True(Count(bitmap, new Rectangle(219, 219, 2, 2), Is(Color.Lime)) == 4);
         }
 
         [Fact]
@@ -130,6 +140,15 @@ namespace Charts.Tests
             Assert.True(Count(bitmap, new Rectangle(220, 308, 1, 5), Is(Color.Red)) > 0);      // 25
             Assert.True(Count(bitmap, new Rectangle(220, 164, 1, 5), Is(Color.Blue)) > 0);     // 65
             Assert.True(Count(bitmap, new Rectangle(220, 191, 1, 5), Is(Color.Magenta)) > 0);  // 57.5
+
+            // a later curve with bands leaves the first curve's outlines in place
+            IPSCurve low = Flat(10);
+            low.AbsLimit.Enable = low.RelLimit.Enable = low.WarnLimit.Enable = true;
+            chart.AddCurve(low);
+            bitmap = Paint(chart);
+            Assert.True(Count(bitmap, new Rectangle(220, 128, 1, 5), Is(Color.Red)) > 0);
+            Assert.True(Count(bitmap, new Rectangle(220, 164, 1, 5), Is(Color.Blue)) > 0);
+            Assert.True(Count(bitmap, new Rectangle(220, 191, 1, 5), Is(Color.Magenta)) > 0);
         }
 
         [Fact]
@@ -176,6 +195,8 @@ namespace Charts.Tests
             Assert.Equal(new[] { 0.0, 10.0 }, Pick(column, axis, "Max", 9, "Min", 1));       // 1 pulled to 0, 9 snapped to 10
             Assert.Equal(new[] { -10.0, 0.0 }, Pick(column, axis, "Min", -9, "Max", -1));    // -1 pulled to 0
             Assert.Equal(new[] { -16.0, -2.0 }, Pick(column, axis, "Min", -13, "Max", -3));  // step 2, snapped outward
+            Assert.Equal(new[] { 5.0, 10.0 }, Pick(column, axis, "Min", 5, "Max", 10));      // a range above 0..1, minimum first
+            Assert.Equal(new[] { -10.0, -5.0 }, Pick(column, axis, "Max", -5, "Min", -10));  // a range below it, maximum first
         }
 
         private static double[] Pick(bool column, string axis, string first, double a, string second, double b)
