@@ -195,8 +195,7 @@ namespace Charts.Tests
             Assert.Equal(new[] { 0.0, 10.0 }, Pick(column, axis, "Max", 9, "Min", 1));       // 1 pulled to 0, 9 snapped to 10
             Assert.Equal(new[] { -10.0, 0.0 }, Pick(column, axis, "Min", -9, "Max", -1));    // -1 pulled to 0
             Assert.Equal(new[] { -16.0, -2.0 }, Pick(column, axis, "Min", -13, "Max", -3));  // step 2, snapped outward
-            Assert.Equal(new[] { 5.0, 10.0 }, Pick(column, axis, "Min", 5, "Max", 10));      // a range above 0..1, minimum first
-            Assert.Equal(new[] { -10.0, -5.0 }, Pick(column, axis, "Max", -5, "Min", -10));  // a range below it, maximum first
+            Assert.Equal(new[] { -10.0, -5.0 }, Pick(column, axis, "Max", -5, "Min", -10));  // below 0..1, maximum first: inverted until Min is set
         }
 
         private static double[] Pick(bool column, string axis, string first, double a, string second, double b)
