@@ -414,7 +414,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
                     {
                         this.m_Pen.Color = ipsCurve.WarnLimit.OutlineColor;
                         this.m_Pen.DashStyle = ipsCurve.WarnLimit.DashStyle;
-                        this.m_Pen.Width = (float)ipsCurve.Width;
+                        this.m_Pen.Width = ipsCurve.Width;
 
                         this.m_WarnLimitPoints = new Point[ipsCurve.Points.Count * 2];
                         this.m_WarnLimitOutlines[ipsCurve] = this.m_WarnLimitPoints;
@@ -581,8 +581,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             this.m_Pen.DashStyle = DashStyle.Solid;
             this.m_Pen.Width = 1;
 
-            int pY;
-            pY = (this.m_YMin < 0) ? this.UserToScreenY(0) : this.UserToScreenY(this.m_YMin); // move x-axis to zero if YMin is negative, otherwise to YMin
+            int pY = (this.m_YMin < 0) ? this.UserToScreenY(0) : this.UserToScreenY(this.m_YMin); // move x-axis to zero if YMin is negative, otherwise to YMin
 
             for (double xPos = this.m_XMin; xPos <= this.m_XMax; xPos += this.m_XAxisMinorScaleIncrements)
             {
@@ -595,7 +594,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             for (double xPos = this.m_XMin; xPos <= this.m_XMax; xPos += this.m_XAxisMajorScaleIncrements)
             {
                 g.DrawLine(this.m_Pen, this.UserToScreenX(xPos), pY - length, this.UserToScreenX(xPos), pY + length);
-                g.DrawString(xPos.ToString(), this.Font, this.m_BrushBlack, (float)(this.UserToScreenX(xPos) - g.MeasureString(xPos.ToString(), this.Font).Width / 2), (float)(pY + length / 2 + 1));
+                g.DrawString(xPos.ToString(), this.Font, this.m_BrushBlack, this.UserToScreenX(xPos) - g.MeasureString(xPos.ToString(), this.Font).Width / 2, pY + length / 2 + 1);
             }
         }
 
@@ -605,8 +604,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             this.m_Pen.DashStyle = DashStyle.Solid;
             this.m_Pen.Width = 1;
 
-            int pX;
-            pX = this.m_XMin < 0 ? this.UserToScreenX(0) : this.UserToScreenX(this.m_XMin); //move axis to xmin
+            int pX = this.m_XMin < 0 ? this.UserToScreenX(0) : this.UserToScreenX(this.m_XMin); //move axis to xmin
 
             int length = 2;
             // draw minor scale
@@ -620,7 +618,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             for (double yPos = this.m_YMin; yPos <= this.m_YMax; yPos += this.m_YAxisMajorScaleIncrements)
             {
                 g.DrawLine(this.m_Pen, pX - length, this.UserToScreenY(yPos), pX + length, this.UserToScreenY(yPos));
-                g.DrawString(yPos.ToString(), this.Font, this.m_BrushBlack, (float)(pX - (g.MeasureString(yPos.ToString(), this.Font).Width + length)), this.UserToScreenY(yPos) - g.MeasureString(yPos.ToString(), this.Font).Height / 2);
+                g.DrawString(yPos.ToString(), this.Font, this.m_BrushBlack, pX - (g.MeasureString(yPos.ToString(), this.Font).Width + length), this.UserToScreenY(yPos) - g.MeasureString(yPos.ToString(), this.Font).Height / 2);
             }
         }
 
@@ -662,7 +660,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
                 if (curve.Enable)
                 {
                     this.m_Pen.Color = curve.Color;
-                    this.m_Pen.Width = (float)curve.Width;
+                    this.m_Pen.Width = curve.Width;
                     this.m_Pen.DashStyle = curve.DashStyle;
                     if (curve.Points.Count > 1)
                     {
@@ -768,16 +766,16 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
         }
         #endregion
 
-        #region CalcBoundedIncrements
+        #region CalcBoundedStepSize
 
         protected double CalcBoundedStepSize(double range, double maxSteps)
         {
             double stepSize = range / maxSteps;
 
-            double baseValue = System.Math.Floor(System.Math.Log10(stepSize));
-            double magnitude = System.Math.Pow(10.0, baseValue);
+            double baseValue = Math.Floor(Math.Log10(stepSize));
+            double magnitude = Math.Pow(10.0, baseValue);
 
-            double factor = System.Math.Ceiling(stepSize / magnitude);
+            double factor = Math.Ceiling(stepSize / magnitude);
             if (factor > 5.0)
             {
                 factor = 10.0;
@@ -795,15 +793,15 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
         }
         #endregion
 
-        #region CalcIncrements
+        #region CalcStepSize
 
         protected static double CalcStepSize(double range, double targetSteps)
         {
             double stepSize = range / targetSteps;
 
             // Get the magnitude of x and a magnitude normalized step size
-            double baseValue = System.Math.Floor(System.Math.Log10(stepSize));
-            double magnitude = System.Math.Pow(10.0, baseValue);
+            double baseValue = Math.Floor(Math.Log10(stepSize));
+            double magnitude = Math.Pow(10.0, baseValue);
 
             // pick a nice, rounded step size in the normalized range (1-10)
             // based on the step size we'd get if we used targetSteps
@@ -838,10 +836,10 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
             // Do something reasonable if the curve ends up with zero height
             // The idea here is just to pad out either end by 20%
-            if (this.m_XMax - this.m_XMin < 0.000000000000000000000000000001)
+            if (this.m_XMax - this.m_XMin < 1e-30)
             {
-                this.m_XMax += 0.2 * (this.m_XMax == 0.0 ? 1.0 : System.Math.Abs(this.m_XMax));
-                this.m_XMin -= 0.2 * (this.m_XMin == 0.0 ? 1.0 : System.Math.Abs(this.m_XMin));
+                this.m_XMax += 0.2 * (this.m_XMax == 0.0 ? 1.0 : Math.Abs(this.m_XMax));
+                this.m_XMin -= 0.2 * (this.m_XMin == 0.0 ? 1.0 : Math.Abs(this.m_XMin));
             }
 
             // check if Min or Max are very close to 0, and therefore are clamped to 0
@@ -849,14 +847,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 this.m_XMin = 0;
             }
-            if (this.m_XMax < 0 && System.Math.Abs(this.m_XMax / (this.m_XMax - this.m_XMin)) < Default.ZeroLever)
+            if (this.m_XMax < 0 && Math.Abs(this.m_XMax / (this.m_XMax - this.m_XMin)) < Default.ZeroLever)
             {
                 this.m_XMax = 0;
             }
 
-            double targetSteps = Default.TargetXSteps;
-
-            this.m_XAxisMajorScaleIncrements = CalcStepSize(this.m_XMax - this.m_XMin, (double)targetSteps);
+            this.m_XAxisMajorScaleIncrements = CalcStepSize(this.m_XMax - this.m_XMin, Default.TargetXSteps);
             this.m_XAxisMinorScaleIncrements = CalcStepSize(this.m_XAxisMajorScaleIncrements, Default.TargetMinorXSteps);
 
             // adjust Min and Max to the nearest step
@@ -879,10 +875,10 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
             // Do something reasonable if the curve ends up with zero height
             // The idea here is just to pad out either end by 20%
-            if (this.m_YMax - this.m_YMin < 0.000000000000000000000000000001)
+            if (this.m_YMax - this.m_YMin < 1e-30)
             {
-                this.m_YMax += 0.2 * (this.m_YMax == 0.0 ? 1.0 : System.Math.Abs(this.m_YMax));
-                this.m_YMin -= 0.2 * (this.m_YMin == 0.0 ? 1.0 : System.Math.Abs(this.m_YMin));
+                this.m_YMax += 0.2 * (this.m_YMax == 0.0 ? 1.0 : Math.Abs(this.m_YMax));
+                this.m_YMin -= 0.2 * (this.m_YMin == 0.0 ? 1.0 : Math.Abs(this.m_YMin));
             }
 
             // check if Min or Max are very close to 0, and therefore are clamped to 0
@@ -890,14 +886,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             {
                 this.m_YMin = 0;
             }
-            if (this.m_YMax < 0 && System.Math.Abs(this.m_YMax / (this.m_YMax - this.m_YMin)) < Default.ZeroLever)
+            if (this.m_YMax < 0 && Math.Abs(this.m_YMax / (this.m_YMax - this.m_YMin)) < Default.ZeroLever)
             {
                 this.m_YMax = 0;
             }
 
-            double targetSteps = Default.TargetYSteps;
-
-            this.m_YAxisMajorScaleIncrements = CalcStepSize(this.m_YMax - this.m_YMin, (double)targetSteps);
+            this.m_YAxisMajorScaleIncrements = CalcStepSize(this.m_YMax - this.m_YMin, Default.TargetYSteps);
             this.m_YAxisMinorScaleIncrements = CalcStepSize(this.m_YAxisMajorScaleIncrements, Default.TargetMinorYSteps);
 
             // adjust Min and Max to the nearest step
@@ -918,7 +912,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
                 return 0;
             }
             double z = x / y;
-            return y * (z - System.Math.Floor(z));
+            return y * (z - Math.Floor(z));
         }
         #endregion
 
@@ -944,12 +938,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 
         private int UserToScreenX(double x)
         {
-            return (int)(((x - this.m_XMin) * (double)(this.Width - 2 * this.m_Spacing) / this.m_XDelta) + this.m_Spacing);
+            return (int)(((x - this.m_XMin) * (this.Width - 2 * this.m_Spacing) / this.m_XDelta) + this.m_Spacing);
         }
 
         private int UserToScreenY(double y)
         {
-            return (int)((((double)(this.Height) - this.Spacing - this.m_Spacing)) * (1.0 - (y - this.m_YMin) / this.m_YDelta) + this.m_Spacing);
+            return (int)((this.Height - 2 * this.m_Spacing) * (1.0 - (y - this.m_YMin) / this.m_YDelta) + this.m_Spacing);
         }
         #endregion
 
