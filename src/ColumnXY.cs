@@ -381,10 +381,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 			else
 			{startXPixel  = UserToScreenX(this.m_XMin);}
 
-			//draw y axis
-			int scaleBig = 2;
 			//make y axis scale big
-			scaleBig = 5;
+			int scaleBig = 5;
 			// Each major tick extends 5 pixels left of the Y axis, and its value is right-aligned
 			// against the tick's outer end and vertically centered on it.
 			for(double y = this.m_YMin; y <= this.m_YMax; y+= this.m_YAxisMajorScaleIncrements)
@@ -447,7 +445,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
 					// Each bar gets an equal share of the plot width minus a 2-pixel gap; 360 plot
 					// pixels and 3 bars give 118 pixels each.
 					b.Width = ( UserToScreenX(XMax) - UserToScreenX(XMin))/Bars.Count;
-					b.Width -= 2;
+					b.Width -= m_MinSpacing;
 					int x1 = UserToScreenX(step);
 					int y1 = UserToScreenY(b.Value);
 					int wd = (int)b.Width;
@@ -500,19 +498,15 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             if ( this.Bars.Count == 0 )
                 return;
 
-            double max=double.MinValue, min=double.MaxValue;
             double ymax = double.MinValue, ymin=double.MaxValue;
-
-            max = Bars.Count;
-            min = 0;
 
             foreach (Bar b in Bars)
             {
                 if (b.Value > ymax) ymax = b.Value;
                 if (b.Value < ymin) ymin = b.Value;
             }
-            m_XMax = max;
-            m_XMin = min;
+            m_XMax = Bars.Count;
+            m_XMin = 0;
             m_YMax = ymax;
             m_YMin = ymin;
             PickScaleX();
@@ -602,7 +596,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Charts
             m_XAxisMajorScaleIncrements = CalcStepSize(m_XMax - m_XMin, targetSteps); //targetSteps = 5 default
             // Major 1 over 2 gives a raw step of 0.5, digit (int)5.5 = 5, so the minor increment
             // is 0.5.
-            m_XAxisMinorScaleIncrements = CalcStepSize(m_XAxisMajorScaleIncrements, ColumnXY.Default.TargetMinorXSteps);
+            m_XAxisMinorScaleIncrements = CalcStepSize(m_XAxisMajorScaleIncrements, Default.TargetMinorXSteps);
 
             // Align Left Line On a step
             m_XMin -= MyMod(m_XMin, m_XAxisMajorScaleIncrements);
